@@ -18,10 +18,7 @@ namespace Scales
         [STAThread]
         static void Main()
         {
-            if (!String.IsNullOrEmpty(Settings.Default.language))
-            {
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo(Settings.Default.language);
-            }
+            applyLanguage();
 
             if (Settings.Default.RunOneCopy && !takeOneCopyLock())
             {
@@ -35,14 +32,26 @@ namespace Scales
             Application.Run(new MainForm());
         }
 
+        /// <summary>
+        /// The language chosen in the menu, for the texts of the forms and messages.
+        /// </summary>
+        internal static void applyLanguage()
+        {
+            if (!String.IsNullOrEmpty(Settings.Default.language))
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(Settings.Default.language);
+            }
+        }
+
         /// <returns>false when another copy holds the lock</returns>
         internal static bool takeOneCopyLock()
         {
             try
             {
-                oneCopyListener = new TcpListener(IPAddress.Loopback, oneCopyPort);
-                oneCopyListener.ExclusiveAddressUse = true;
-                oneCopyListener.Start();
+                TcpListener listener = new TcpListener(IPAddress.Loopback, oneCopyPort);
+                listener.ExclusiveAddressUse = true;
+                listener.Start();
+                oneCopyListener = listener;
                 return true;
             }
             catch (SocketException)

@@ -591,6 +591,7 @@ namespace Scales
                 {
                     e.Result = responseFromServer;
                 }
+                response.Close();
             }
             catch (WebException webEx)
             {

@@ -1198,6 +1198,7 @@ namespace Scales
                 }
 
                 httpLog += "\"" + response.StatusCode + " " + response.StatusDescription + "\"";
+                response.Close();
             }
             catch (System.Net.WebException wex)
             {

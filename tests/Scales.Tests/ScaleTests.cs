@@ -59,32 +59,37 @@ namespace Scales.Tests
         }
 
         [Fact]
-        public void SaveShowsTheWaitWindowUntilBothUploadsAnswerThenCloses()
+        public void SaveShowsTheWaitWindowUntilBothUploadsAnswerThenResetsOrCloses()
         {
             string posted = Paths.Temp("add-http.jsonl"), stored = Paths.Temp("add-tds.json");
             Settings.Default.Wait_service_responce = true;
-            Settings.Default.close_add_window = true;
             using (StandIn scale = WifiScale(""))
-            using (HttpServer(posted, "--delay 1.5"))
+            using (HttpServer(posted, "--delay 1"))
             using (SqlServer(stored))
             {
                 MainForm main = StartMainForm();
                 FormAdd add = OpenAddWindow(main);
-                Priv.Click(add, "buttonMeasure_Click");
-                Ui.WaitFor(() => Priv.Get<Label>(add, "labelWeight").Text == "5,2 кг", "the weight label");
-                Ui.Run(() => Priv.Get<TextBox>(add, "textBoxCode").Text = "555");
+                for (int i = 1; i <= 3; i++)
+                {
+                    // the first two saves reset the window, the last one closes it
+                    Settings.Default.close_add_window = i == 3;
+                    Priv.Click(add, "buttonMeasure_Click");
+                    Ui.WaitFor(() => Priv.Get<Label>(add, "labelWeight").Text == "5,2 кг", "the weight label");
+                    Ui.Run(() => Priv.Get<TextBox>(add, "textBoxCode").Text = "55" + i);
 
-                Priv.ClickModal(add, "buttonSave_Click");
-                Ui.WaitForForm(f => f is WaitForm, "the wait window");
+                    Priv.ClickModal(add, "buttonSave_Click");
+                    Ui.WaitForForm(f => f is WaitForm, "the wait window");
+                    Ui.WaitFor(() => add.IsDisposed || Priv.Get<TextBox>(add, "textBoxCode").Text == "", "the window to reset or close");
+                }
                 Ui.WaitFor(() => add.IsDisposed || !add.Visible, "the add window to close");
                 Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is WaitForm);
 
-                JObject post = JObject.Parse(File.ReadAllLines(posted).Single());
-                Assert.Equal("555", (string)post["measure"]["barcode"]);
+                JObject post = JObject.Parse(File.ReadAllLines(posted)[2]);
+                Assert.Equal("553", (string)post["measure"]["barcode"]);
                 Assert.Equal("5.2", (string)post["measure"]["weight"]);
-                JObject row = (JObject)JObject.Parse(File.ReadAllText(stored))["parcels"].Single();
-                Assert.Equal("555", (string)row["barcode"]);
-                Assert.Equal((int)row["ID"], SqlUtils.select_one_int("SELECT sql_id FROM measures WHERE code='555'"));
+                JToken[] rows = JObject.Parse(File.ReadAllText(stored))["parcels"].ToArray();
+                Assert.Equal(new[] { "551", "552", "553" }, rows.Select(r => (string)r["barcode"]));
+                Assert.Equal((int)rows[2]["ID"], SqlUtils.select_one_int("SELECT sql_id FROM measures WHERE code='553'"));
             }
         }
 

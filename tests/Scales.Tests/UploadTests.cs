@@ -22,10 +22,13 @@ namespace Scales.Tests
             using (HttpServer(received, "--login scale --password secret"))
             {
                 AddMeasure("4600000000017", "120", "80", "60", "0.576", "5.2");
+                AddMeasure("4600000000024", "1", "2", "3", "0.1", "0.2");
+                AddMeasure("4600000000031", "1", "2", "3", "0.1", "0.2");
                 MainForm main = StartMainForm();
 
-                Ui.WaitFor(() => Status(main, "4600000000017") == "OK", "the OK status");
-                JObject post = JObject.Parse(File.ReadAllLines(received).Single());
+                // one after another, each on a connection of its own
+                Ui.WaitFor(() => Rows(main).All(r => r[9] == "OK"), "the OK status of all three");
+                JObject post = File.ReadAllLines(received).Select(JObject.Parse).Single(p => (string)p["measure"]["barcode"] == "4600000000017");
                 Assert.Equal("scale:secret", (string)post["auth"]);
                 Assert.Equal("4600000000017", (string)post["measure"]["barcode"]);
                 Assert.Equal("5.2", (string)post["measure"]["weight"]);

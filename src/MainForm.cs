@@ -165,6 +165,8 @@ namespace Scales
                 return;
             }
 
+            // Mono's grid fails to clear its columns while a pressed button cell is the current cell
+            dataGridView.CurrentCell = null;
             dataGridView.Columns.Clear();
             this.dataSet = new DataSet();
             this.dataAdapter = new SQLiteDataAdapter();

@@ -22,7 +22,13 @@ namespace Scales.Tests
             Ui.Answer(DialogResult.No);
             Assert.Equal(2, Rows(main).Length);
 
-            Ui.Post(() => Priv.Call(main, "dataGridView_CellContentClick", Grid(main), new DataGridViewCellEventArgs(11, 0)));
+            // as a click: the button pressed, and its cell the current one, when the handler runs
+            Ui.Post(() =>
+            {
+                Priv.Call(Grid(main), "OnCellMouseDown", new DataGridViewCellMouseEventArgs(11, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+                Grid(main).CurrentCell = Grid(main)[11, 0];
+                Priv.Call(main, "dataGridView_CellContentClick", Grid(main), new DataGridViewCellEventArgs(11, 0));
+            });
             Ui.Answer(DialogResult.Yes);
             Ui.WaitFor(() => Rows(main).Length == 1, "one row left");
             Assert.NotEqual(code, Rows(main)[0][2]);

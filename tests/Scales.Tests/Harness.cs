@@ -237,7 +237,6 @@ namespace Scales.Tests
             int port = StandIn.FreePort();
             File.Delete(outFile);
             Settings.Default.server_url = "http://127.0.0.1:" + port + "/measures";
-            Settings.Default.Http_timeout = 5;
             return new StandIn("http_server.py", "--port " + port + " --out " + outFile + " " + arguments);
         }
 

@@ -9,8 +9,10 @@ protocol 3) with one line built from the arguments in the order of the protocol 
     version 1..3:  AUT:length;width;height;weight;volume;[barcode;]   (barcode always from 2)
 It pushes that line by itself every --push seconds (auto mode), takes the "OK\\n" acknowledgement
 of protocols 2 and 3, and answers the calibration commands (SETTINGS, WEIGHT, WEIGHT SET W:x,
-SONARS, SONARS SET k1:a;k2:b;k3:c, CANCEL, MAIN) with "OK" or "ERROR". Every line it gets and
-sends is printed on stdout ("got ..." / "sent ..."), so a run can read what the program sent.
+SONARS, SONARS SET k1:a;k2:b;k3:c, CANCEL, MAIN) with "OK" or "ERROR". With --delay S a measure
+reply comes in two pieces, the rest S seconds after the first (a slow line, a scale still measuring).
+Every line it gets and sends is printed on stdout ("got ..." / "sent ..."), so a run can read what
+the program sent.
 """
 import argparse
 import os
@@ -65,7 +67,17 @@ class Scale:
                         replies.append(self.calibrate(line.rstrip(";")) + "\n")
         for reply in replies:
             log("sent " + reply.strip())
-        return "".join(replies).encode("ascii")
+        return "".join(replies)
+
+    def deliver(self, reply, write):
+        """Writes a reply, a measure line in two pieces when --delay is given."""
+        pieces = [reply]
+        if self.args.delay and reply.startswith("AUT:"):
+            pieces = [reply[:len(reply) // 2], reply[len(reply) // 2:]]
+        for i, piece in enumerate(pieces):
+            if i:
+                time.sleep(self.args.delay)
+            write(piece.encode("ascii"))
 
     def calibrate(self, command):
         allowed = {"SETTINGS": ("main", "settings"), "WEIGHT": ("settings", "weight"),
@@ -104,7 +116,7 @@ def serve_tcp(args):
                     break
                 reply = scale.feed(data)
                 if reply:
-                    conn.sendall(reply)
+                    scale.deliver(reply, conn.sendall)
         with lock:
             clients.remove(conn)
 
@@ -146,7 +158,7 @@ def serve_pty(args):
             if ready:
                 reply = scale.feed(os.read(master, 1024))
                 if reply:
-                    os.write(master, reply)
+                    scale.deliver(reply, lambda b: os.write(master, b))
             if args.push and time.time() - last_push >= args.push:
                 last_push = time.time()
                 os.write(master, measure_line(args).encode("ascii"))
@@ -167,6 +179,7 @@ def main():
     p.add_argument("--volume", default="0.576")
     p.add_argument("--barcode", default="")
     p.add_argument("--push", type=float, default=0, help="auto mode: push a line every so many seconds")
+    p.add_argument("--delay", type=float, default=0, help="send the rest of a measure reply so many seconds later")
     args = p.parse_args()
     if bool(args.tcp) == bool(args.pty):
         p.error("give one of --tcp or --pty")

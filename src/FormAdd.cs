@@ -201,11 +201,13 @@ namespace Scales
         {
             // Runs on a serial port thread, so it never touches controls; the timer picks up the
             // result. This local string hides the data field.
-            var data = serialPort.ReadExisting();
-            // A chunk needs at least five ';' and one ':' to be parsed. Anything shorter is
-            // dropped here rather than buffered in inData.
+            var data = inData + serialPort.ReadExisting();
+            inData = "";
+            // A reply needs at least five ';' and one ':' to be parsed. Anything shorter is kept
+            // in inData until the rest of the reply arrives.
             if (data.Count(ch => ch == ';') < 5 || data.Count(ch => ch == ':') < 1)
             {
+                inData = data;
                 return;
             }
             Utils.AddLog("COM recive " + data, false);
@@ -215,7 +217,7 @@ namespace Scales
                 if (Properties.Settings.Default.com_version == 2 || Properties.Settings.Default.com_version == 3)
                 {
                     // For protocol versions 2 and 3, one acknowledgement is written per '\n' in
-                    // the chunk, before the chunk is parsed.
+                    // the reply, before the reply is parsed.
                     for (int i = 0; i < data.Count(c => c == '\n'); i++)
                     {
                         Utils.AddLog("COM send 4f 4b 0a...", false);
@@ -492,6 +494,8 @@ namespace Scales
                         string garbage = serialPort.ReadExisting();
                         Utils.AddLog("USB garbage: " + garbage, false);
                     }
+                    // A partial reply kept in inData from the previous exchange is dropped too.
+                    inData = "";
                     serialPort.Write(measureCmd, 0, measureCmd.Length);
                 }
                 else if (Properties.Settings.Default.wifi_mode)
@@ -504,6 +508,7 @@ namespace Scales
                     if (!tcpClient.Connected)
                     {
                         Utils.AddLog("WiFi re-connect...", false);
+                        tcpClient.Close();
                         tcpClient = new System.Net.Sockets.TcpClient();
                         tcpClient.Connect(Properties.Settings.Default.wifi_ip, Properties.Settings.Default.wifi_port);
                     }

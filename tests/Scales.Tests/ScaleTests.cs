@@ -2,6 +2,7 @@ using Newtonsoft.Json.Linq;
 using Scales.Properties;
 using System;
 using System.IO;
+using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -55,6 +56,32 @@ namespace Scales.Tests
                 Assert.Contains(";4600000000017;120;80;60;5.2;0.576", Log("measures.csv"));
                 Assert.Contains(Rows(main), r => r[2] == "4600000000017");
                 Assert.Equal("", Ui.Run(() => Priv.Get<TextBox>(add, "textBoxCode").Text));
+            }
+        }
+
+        [Fact]
+        public void SerialReplyInTwoPiecesIsJoinedAndShown()
+        {
+            string port = Paths.Temp("ttyUSB8");
+            Settings.Default.com_port = port;
+            Settings.Default.com_version = 1;
+            using (StandIn scale = new StandIn("scale.py", "--pty " + port + " --version 1 --delay 1"))
+            {
+                FormAdd add = OpenAddWindow(StartMainForm());
+                Priv.Click(add, "buttonMeasure_Click");
+                scale.WaitForLine(l => l == "got 1b", "the measure command");
+
+                // Mono never raises DataReceived: the test calls the handler as the port would,
+                // when bytes have come
+                Ui.WaitFor(() =>
+                {
+                    if (Priv.Get<SerialPort>(add, "serialPort").BytesToRead > 0)
+                    {
+                        Priv.Call(add, "serialPort_DataReceived", null, null);
+                    }
+                    return Priv.Get<Label>(add, "labelWeight").Text == "5,2 кг";
+                }, "the weight label");
+                Assert.Equal("0,576 м3", Ui.Run(() => Priv.Get<Label>(add, "labelVolume").Text));
             }
         }
 

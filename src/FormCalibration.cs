@@ -52,12 +52,19 @@ namespace Scales
 		
 		void sendMyCommand(string cmd)
 		{
-			// Pending port data is dropped so an old reply is not matched against the new command.
-			serialPort.DiscardInBuffer();
-			serialPort.DiscardOutBuffer();
-			// Set before writing so the reply is judged against this command.
-			currentCommand = cmd;
-			serialPort.Write(cmd+";\n");
+			try
+			{
+				// Pending port data is dropped so an old reply is not matched against the new command.
+				serialPort.DiscardInBuffer();
+				serialPort.DiscardOutBuffer();
+				// Set before writing so the reply is judged against this command.
+				currentCommand = cmd;
+				serialPort.Write(cmd+";\n");
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message, "Ошибка порта", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 		
 		void buttonSettings_Click(object sender, EventArgs e)
@@ -99,10 +106,16 @@ namespace Scales
 		
 		/// <summary>
 		/// Data may arrive split across events or with several lines at once, so it is collected in
-		/// buffer and only complete '\n'-terminated lines are handled.
+		/// buffer and only complete '\n'-terminated lines are handled. The port raises this on a
+		/// thread of its own; the handler runs again on the UI thread, which owns the controls.
 		/// </summary>
 		void serialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
 		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new SerialDataReceivedEventHandler(serialPort_DataReceived), sender, e);
+				return;
+			}
 			// append data to buffer
 			buffer += serialPort.ReadExisting();
 

@@ -39,6 +39,7 @@ namespace Scales
 
         private TcpClient tcpClient;
         private bool tcpClientOn = false;
+        private Thread listenThread;
 
         public MainForm()
         {
@@ -361,8 +362,10 @@ namespace Scales
                     if (serialPort == null)
                     {
                         serialPort = new SerialPort();
-                        serialPort.DataReceived += new SerialDataReceivedEventHandler(serialPort_DataReceived);
                     }
+                    // the web service may have made the port without the handler: attach it once
+                    serialPort.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
+                    serialPort.DataReceived += new SerialDataReceivedEventHandler(serialPort_DataReceived);
 
                     if (serialPort.IsOpen)
                     {
@@ -392,8 +395,8 @@ namespace Scales
                         Utils.AddLog("WiFi auto mode...", false);
                         tcpClient = new TcpClient();
                         tcpClientOn = true;
-                        Thread thread = new Thread(new ThreadStart(ListenForPackets));
-                        thread.Start();
+                        listenThread = new Thread(new ThreadStart(ListenForPackets));
+                        listenThread.Start();
                     }
                 }
 
@@ -939,6 +942,7 @@ namespace Scales
                     else
                     {
                         serialPort.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
+                        serialPort.ReadTimeout = 15000; // auto mode opened it without one
                     }
 
                     // open
@@ -969,8 +973,9 @@ namespace Scales
 
                 } else if (Settings.Default.wifi_mode)
                 {
-                    // connect to wifi
+                    // connect to wifi; the auto mode listener ends first, so it can't take the new client
                     tcpClientOn = false;
+                    listenThread?.Join();
                     if (tcpClient != null && tcpClient.Connected)
                     {
                         tcpClient.Close();
@@ -1062,8 +1067,8 @@ namespace Scales
                     if (buttonAuto.BackColor == Color.OrangeRed)
                     {
                         tcpClientOn = true;
-                        Thread thread = new Thread(new ThreadStart(ListenForPackets));
-                        thread.Start();
+                        listenThread = new Thread(new ThreadStart(ListenForPackets));
+                        listenThread.Start();
                     }
                 }
 
@@ -1103,6 +1108,18 @@ namespace Scales
             catch (Exception ex)
             {
                 Utils.AddLog("Measure error: " + ex.Message, true);
+                // auto mode goes on after a failed measure too
+                if (buttonAuto.BackColor == Color.OrangeRed && !Settings.Default.wifi_mode)
+                {
+                    serialPort.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
+                    serialPort.DataReceived += new SerialDataReceivedEventHandler(serialPort_DataReceived);
+                }
+                else if (buttonAuto.BackColor == Color.OrangeRed && !tcpClientOn)
+                {
+                    tcpClientOn = true;
+                    listenThread = new Thread(new ThreadStart(ListenForPackets));
+                    listenThread.Start();
+                }
                 return "{\"length\": -1, \"width\": -1, \"height\": -1, \"weight\": -1, \"devcode\": " + devcode + ", \"barcode\": \"fail\"}";
             }
         }

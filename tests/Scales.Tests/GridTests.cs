@@ -92,7 +92,7 @@ namespace Scales.Tests
             Settings.Default.wifi_port = scalePort;
             Settings.Default.com_version = 1;
             Settings.Default.web_port = StandIn.FreePort();
-            using (new StandIn("scale.py", "--tcp " + scalePort + " --version 1 --barcode 555"))
+            using (new StandIn("scale.py", "--tcp " + scalePort + " --version 1 --barcode 555 --delay 1"))
             {
                 MainForm main = StartMainForm();
                 WebClient web = new WebClient();
@@ -100,11 +100,41 @@ namespace Scales.Tests
                 string json = null;
                 Ui.WaitFor(() => { try { json = web.DownloadString(url); return true; } catch (WebException) { return false; } }, "the web service");
 
-                Assert.Equal("{\"length\": 120, \"width\": 80, \"height\": 60, \"weight\": 5.2, \"devcode\": \"\", \"barcode\": \"555\"}", json);
+                string measured = "{\"length\": 120, \"width\": 80, \"height\": 60, \"weight\": 5.2, \"devcode\": \"\", \"barcode\": \"555\"}";
+                Assert.Equal(measured, json);
 
                 web.Headers[HttpRequestHeader.ContentType] = "application/json";
                 web.UploadString(url, "{\"width\":0.3,\"height\":0.1,\"length\":0.2,\"weight\":0.5,\"volume\":0.6,\"barcode\":\"999\"}");
                 Ui.WaitFor(() => SqlUtils.select_one_int("SELECT COUNT(*) FROM measures WHERE code='999'") == 1, "the posted measure");
+
+                // in auto mode the listener gives the connection up to the measure
+                Priv.Click(main, "buttonAuto_Click");
+                Assert.Equal(measured, web.DownloadString(url));
+                Priv.Click(main, "buttonAuto_Click");
+                Priv.Get<System.Threading.Thread>(main, "listenThread").Join();
+            }
+        }
+
+        [Fact]
+        public void WebServiceGivesUpOnASilentSerialScaleInAutoMode()
+        {
+            string port = Paths.Temp("ttyUSB7");
+            Settings.Default.com_port = port;
+            Settings.Default.com_version = 1;
+            Settings.Default.web_port = StandIn.FreePort();
+            using (new StandIn("scale.py", "--pty " + port + " --version 1 --delay 60"))
+            {
+                MainForm main = StartMainForm();
+                Priv.Click(main, "buttonAuto_Click");
+                Assert.Equal("Stop", Ui.Run(() => Priv.Get<Button>(main, "buttonAuto").Text));
+                Ui.WaitFor(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", Settings.Default.web_port).Close(); return true; } catch (System.Net.Sockets.SocketException) { return false; } }, "the web service");
+
+                HttpWebRequest get = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + Settings.Default.web_port + "/");
+                get.Timeout = 30000;
+                using (WebResponse answer = get.GetResponse())
+                {
+                    Assert.Contains("\"barcode\": \"fail\"", new StreamReader(answer.GetResponseStream()).ReadToEnd());
+                }
             }
         }
 

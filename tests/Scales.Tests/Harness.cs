@@ -1,6 +1,7 @@
 using Scales.Properties;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -283,6 +284,7 @@ namespace Scales.Tests
 
         public void Dispose()
         {
+            List<BackgroundWorker> workers = new List<BackgroundWorker>();
             Ui.Run(() =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
@@ -290,11 +292,20 @@ namespace Scales.Tests
                     if (form is MainForm)
                     {
                         Priv.Get<System.Timers.Timer>(form, "timerBackgroud")?.Stop();
+                        workers.Add(Priv.Get<BackgroundWorker>(form, "backgroundWorkerHttp"));
+                        workers.Add(Priv.Get<BackgroundWorker>(form, "backgroundWorkerMsSql"));
                     }
                     form.Close();
                     form.Dispose();
                 }
             });
+            // an upload that ends runs the timer's work once more 100 ms later, reading the
+            // settings; the next test's settings wait for that
+            while (workers.Count > 0)
+            {
+                Thread.Sleep(300);
+                workers.RemoveAll(w => w == null || !w.IsBusy);
+            }
         }
     }
 }

@@ -156,6 +156,7 @@ namespace Scales.Tests
 
                 Priv.Click(main, "buttonAuto_Click");
                 Assert.Equal("Auto", Ui.Run(() => Priv.Get<Button>(main, "buttonAuto").Text));
+                Priv.Get<System.Threading.Thread>(main, "listenThread").Join();
             }
         }
 

@@ -829,64 +829,72 @@ namespace Scales
                     // {\"height\":0.1,\"width\":0.3,\"length\":0.2,\"volume\":0.6,\"weight\":0.5,\"barcode\":\"0000000004000000,0000000004100000,0000000002600000,0000000004300000,0000000001900000\"}
                     if (!String.IsNullOrEmpty(jsonReq))
                     {
-                        Dictionary<string, string> o = JsonConvert.DeserializeObject<Dictionary<string, string>>(jsonReq.ToLower());
-                        string incomeData = "";
-                        if (o.ContainsKey("id"))
+                        // a body that does not parse, or a null value, is logged, and the service goes on
+                        try
                         {
-                            incomeData += o["id"].Trim() + ":";
-                        } else
-                        {
-                            incomeData += "01:";
+                            Dictionary<string, string> o = new Dictionary<string, string>(JsonConvert.DeserializeObject<Dictionary<string, string>>(jsonReq), StringComparer.OrdinalIgnoreCase);
+                            string incomeData = "";
+                            if (o.ContainsKey("id"))
+                            {
+                                incomeData += o["id"].Trim() + ":";
+                            } else
+                            {
+                                incomeData += "01:";
+                            }
+                            if (o.ContainsKey("width"))
+                            {
+                                incomeData += o["width"].Trim() + ";";
+                            }
+                            else
+                            {
+                                incomeData += "0.1;";
+                            }
+                            if (o.ContainsKey("height"))
+                            {
+                                incomeData += o["height"].Trim() + ";";
+                            }
+                            else
+                            {
+                                incomeData += "0.3;";
+                            }
+                            if (o.ContainsKey("length"))
+                            {
+                                incomeData += o["length"].Trim() + ";";
+                            }
+                            else
+                            {
+                                incomeData += "0.2;";
+                            }                        
+                            if (o.ContainsKey("weight"))
+                            {
+                                incomeData += o["weight"].Trim() + ";";
+                            }
+                            else
+                            {
+                                incomeData += "0.5;";
+                            }                        
+                            if (o.ContainsKey("volume"))
+                            {
+                                incomeData += o["volume"].Trim() + ";";
+                            }
+                            else
+                            {
+                                incomeData += "0.4;";
+                            }
+                            if (o.ContainsKey("barcode"))
+                            {
+                                incomeData += o["barcode"].Trim() + ";";
+                            }
+                            else
+                            {
+                                incomeData += "1111111111111;";
+                            }
+                            onDataReceived(incomeData + '\n');
                         }
-                        if (o.ContainsKey("width"))
+                        catch (Exception ex)
                         {
-                            incomeData += o["width"].Trim() + ";";
+                            Utils.AddLog("WiFi json error: " + ex.Message, true);
                         }
-                        else
-                        {
-                            incomeData += "0.1;";
-                        }
-                        if (o.ContainsKey("height"))
-                        {
-                            incomeData += o["height"].Trim() + ";";
-                        }
-                        else
-                        {
-                            incomeData += "0.3;";
-                        }
-                        if (o.ContainsKey("length"))
-                        {
-                            incomeData += o["length"].Trim() + ";";
-                        }
-                        else
-                        {
-                            incomeData += "0.2;";
-                        }                        
-                        if (o.ContainsKey("weight"))
-                        {
-                            incomeData += o["weight"].Trim() + ";";
-                        }
-                        else
-                        {
-                            incomeData += "0.5;";
-                        }                        
-                        if (o.ContainsKey("volume"))
-                        {
-                            incomeData += o["volume"].Trim() + ";";
-                        }
-                        else
-                        {
-                            incomeData += "0.4;";
-                        }
-                        if (o.ContainsKey("barcode"))
-                        {
-                            incomeData += o["barcode"].Trim() + ";";
-                        }
-                        else
-                        {
-                            incomeData += "1111111111111;";
-                        }
-                        onDataReceived(incomeData + '\n');
                     } else
                     {
                         Utils.AddLog("WiFi json empty", true);

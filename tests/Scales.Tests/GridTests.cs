@@ -103,6 +103,16 @@ namespace Scales.Tests
                 string measured = "{\"length\": 120, \"width\": 80, \"height\": 60, \"weight\": 5.2, \"devcode\": \"\", \"barcode\": \"555\"}";
                 Assert.Equal(measured, json);
 
+                // a null value is answered, and the service goes on
+                HttpWebRequest post = (HttpWebRequest)WebRequest.Create(url);
+                post.Method = "POST";
+                post.ContentType = "application/json";
+                post.Timeout = 10000;
+                using (StreamWriter body = new StreamWriter(post.GetRequestStream()))
+                {
+                    body.Write("{\"width\":null}");
+                }
+                post.GetResponse().Close();
                 web.Headers[HttpRequestHeader.ContentType] = "application/json";
                 web.UploadString(url, "{\"width\":0.3,\"height\":0.1,\"length\":0.2,\"weight\":0.5,\"volume\":0.6,\"barcode\":\"999\"}");
                 Ui.WaitFor(() => SqlUtils.select_one_int("SELECT COUNT(*) FROM measures WHERE code='999'") == 1, "the posted measure");

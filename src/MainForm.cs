@@ -15,6 +15,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -534,6 +535,7 @@ namespace Scales
             onDataReceived(newData);
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)] // called from the port, listener, web service and emulation threads
         private void onDataReceived(String newData)
         {
             inData += newData;
@@ -785,7 +787,14 @@ namespace Scales
             try
             {
                 MsSql.query(constr, query);
-            } catch (Exception) { }
+            } catch (Exception ex)
+            {
+                Utils.AddLog("MsSql delete error: " + ex.Message, true);
+                this.Invoke((MethodInvoker)delegate
+                {
+                    new Notification(Stings.Error, ex.Message, 10, FormAnimator.AnimationMethod.Fade, FormAnimator.AnimationDirection.Up, Color.Red).Show();
+                });
+            }
         }
 
         private void printFontSizeToolStripMenuItem_Click(object sender, EventArgs e)

@@ -71,13 +71,12 @@ class Scale:
 
     def deliver(self, reply, write):
         """Writes a reply, a measure line in two pieces when --delay is given."""
-        pieces = [reply]
         if self.args.delay and reply.startswith("AUT:"):
-            pieces = [reply[:len(reply) // 2], reply[len(reply) // 2:]]
-        for i, piece in enumerate(pieces):
-            if i:
-                time.sleep(self.args.delay)
-            write(piece.encode("ascii"))
+            half = len(reply) // 2
+            write(reply[:half].encode("ascii"))
+            time.sleep(self.args.delay)
+            reply = reply[half:]
+        write(reply.encode("ascii"))
 
     def calibrate(self, command):
         allowed = {"SETTINGS": ("main", "settings"), "WEIGHT": ("settings", "weight"),

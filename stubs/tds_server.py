@@ -8,6 +8,7 @@ whole store is written to --out as JSON ({table: [row, ...]}), so a run can read
 """
 import argparse
 import json
+import os
 import re
 import socket
 import struct
@@ -84,8 +85,9 @@ def run_batch(sql, out):
             reply = done(len(rows) - len(tables[table]))
         else:
             return done()
-        with open(out, "w") as f:
+        with open(out + ".tmp", "w") as f:  # renamed over --out, so a reader never sees half a file
             json.dump(tables, f)
+        os.replace(out + ".tmp", out)
     print("batch " + sql, flush=True)
     return reply
 

@@ -548,27 +548,27 @@ namespace Scales
             {
                 string incomeData = inData.Substring(0, inData.IndexOf('\n'));
                 inData = inData.Substring(inData.IndexOf('\n') + 1);
-                string[] lostLo = incomeData.Split(';');
-                if (lostLo.Length >= 5)
+                string[] fields = incomeData.Split(';');
+                if (fields.Length >= 5)
                 {
                     // remove "AUT:"
-                    if (lostLo[0].Contains(":"))
+                    if (fields[0].Contains(":"))
                     {
-                        lostLo[0] = lostLo[0].Substring(lostLo[0].IndexOf(":") + 1);
+                        fields[0] = fields[0].Substring(fields[0].IndexOf(":") + 1);
                     }
-                    string[] dataSave = lostLo;
+                    string[] dataSave = fields;
                     if (Properties.Settings.Default.com_version > 0)
                     {
                         // new protocol version swaps weight and volume
-                        dataSave = new string[lostLo.Length];
-                        dataSave[0] = lostLo[0];
-                        dataSave[1] = lostLo[1];
-                        dataSave[2] = lostLo[2];
-                        dataSave[3] = lostLo[4];
-                        dataSave[4] = lostLo[3];
-                        if (lostLo.Length > 5)
+                        dataSave = new string[fields.Length];
+                        dataSave[0] = fields[0];
+                        dataSave[1] = fields[1];
+                        dataSave[2] = fields[2];
+                        dataSave[3] = fields[4];
+                        dataSave[4] = fields[3];
+                        if (fields.Length > 5)
                         {
-                            dataSave[5] = lostLo[5];
+                            dataSave[5] = fields[5];
                         }
                     }
 

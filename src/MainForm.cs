@@ -270,30 +270,30 @@ namespace Scales
             {
                 return;
             }
-            string[] losts = Properties.Settings.Default.Columns_width.Split(',');
-            if (losts.Length != dataGridView.Columns.Count + 1)
+            string[] widths = Properties.Settings.Default.Columns_width.Split(',');
+            if (widths.Length != dataGridView.Columns.Count + 1)
             {
                 return;
             }
-            if (int.Parse(losts[dataGridView.Columns.Count]) != dataGridView.Width)
+            if (int.Parse(widths[dataGridView.Columns.Count]) != dataGridView.Width)
             {
                 return;
             }
             for (var i = 0; i < dataGridView.Columns.Count; i++)
             {
-                dataGridView.Columns[i].Width = int.Parse(losts[i]);
+                dataGridView.Columns[i].Width = int.Parse(widths[i]);
             }
         }
 
         private void saveColumnSizes()
         {
-            string[] lost = new string[dataGridView.Columns.Count + 1];
+            string[] widths = new string[dataGridView.Columns.Count + 1];
             for (var i = 0; i < dataGridView.Columns.Count; i++)
             {
-                lost[i] = dataGridView.Columns[i].Width.ToString();
+                widths[i] = dataGridView.Columns[i].Width.ToString();
             }
-            lost[dataGridView.Columns.Count] = dataGridView.Width.ToString();
-            Properties.Settings.Default.Columns_width = String.Join(",", lost);
+            widths[dataGridView.Columns.Count] = dataGridView.Width.ToString();
+            Properties.Settings.Default.Columns_width = String.Join(",", widths);
             Properties.Settings.Default.Save();
         }
 

@@ -758,7 +758,7 @@ namespace Scales
                             {
                                 // от лагов гуя
                                 string query = "DELETE FROM " + Settings.Default.msqsql_table + " WHERE id=" + sql_id;
-                                Task.Factory.StartNew(() => RemoveFromMysql(query));
+                                Task.Factory.StartNew(() => RemoveFromMsSql(query));
                             }
                         }
                     }
@@ -766,7 +766,7 @@ namespace Scales
             }
         }
 
-        private void RemoveFromMysql(string query)
+        private void RemoveFromMsSql(string query)
         {
             string constr = "Data Source=" + Settings.Default.msqsql_host;
             if (Settings.Default.msqsql_instance.Length > 0)

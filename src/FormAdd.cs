@@ -382,7 +382,7 @@ namespace Scales
                 {
                     // CSV columns are an empty first field, the code, data[0], data[1], data[2],
                     // then weight before volume.
-                    Utils.AddCvsLog(";" + textBoxCode.Text.Trim() + ";" + data[0] + ";" + data[1] + ";" + data[2] + ";" + data[4] + ";" + data[3]);
+                    Utils.AddCsvLog(";" + textBoxCode.Text.Trim() + ";" + data[0] + ";" + data[1] + ";" + data[2] + ";" + data[4] + ";" + data[3]);
                 }
 
                 // Each ShowDialog blocks until the worker's completion handler closes its wait

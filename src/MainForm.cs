@@ -580,7 +580,7 @@ namespace Scales
                         // to csv
                         if (Properties.Settings.Default.Csv)
                         {
-                            Utils.AddCvsLog(";" +
+                            Utils.AddCsvLog(";" +
                                 (dataSave.Length > 5 ? dataSave[5].Trim() : "") + ";" +
                                 dataSave[0] + ";" +
                                 dataSave[1] + ";" +

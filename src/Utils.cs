@@ -31,7 +31,7 @@ namespace Scales
         /// One line a measure, measures.csv beside the program. The callers' lines start with ';',
         /// so the date is the first column.
         /// </summary>
-        public static void AddCvsLog(string line)
+        public static void AddCsvLog(string line)
         {
             appendLine("measures.csv", now() + line);
         }

@@ -303,14 +303,10 @@ namespace Scales
             {
                 if (prev_data == null)
                 {
-                    string str = data[4].Replace('.', ',');
-                    labelWeight.Text = str + " кг";
-                    string l = data[0].Replace('.', ',');
-                    string w = data[1].Replace('.', ',');
-                    string h = data[2].Replace('.', ',');
-                    labelMeasureLength.Text = l + " см";
-                    labelMeasureWidth.Text = w + " см";
-                    labelMeasureHeight.Text = h + " см";
+                    labelWeight.Text = data[4].Replace('.', ',') + " кг";
+                    labelMeasureLength.Text = data[0].Replace('.', ',') + " см";
+                    labelMeasureWidth.Text = data[1].Replace('.', ',') + " см";
+                    labelMeasureHeight.Text = data[2].Replace('.', ',') + " см";
                     labelVolume.Text = data[3].Replace('.', ',') + " м3";
                     // если был штрих-код при старте - вставить его
                     if (data.Length > 5 && !string.IsNullOrEmpty(data[5]) && data[5].Trim().Length > 0)
@@ -321,19 +317,9 @@ namespace Scales
                 else
                 {
                     labelWeight.Text = data[4].Replace('.', ',') + " кг";
-                    double msr1 = SqlUtils.parseDouble(data[0]);
-                    double msr2 = SqlUtils.parseDouble(data[1]);
-                    double msr3 = SqlUtils.parseDouble(data[2]);
-                    double msr1_prev = SqlUtils.parseDouble(prev_data[0]);
-                    double msr2_prev = SqlUtils.parseDouble(prev_data[1]);
-                    double msr3_prev = SqlUtils.parseDouble(prev_data[2]);
-                    string l = data[0].Replace('.', ',');
-                    string w = data[1].Replace('.', ',');
-                    string h = data[2].Replace('.', ',');
-
-                    labelMeasureLength.Text = l + " см";
-                    labelMeasureWidth.Text = w + " см";
-                    labelMeasureHeight.Text = h + " см";
+                    labelMeasureLength.Text = data[0].Replace('.', ',') + " см";
+                    labelMeasureWidth.Text = data[1].Replace('.', ',') + " см";
+                    labelMeasureHeight.Text = data[2].Replace('.', ',') + " см";
                     labelVolume.Text = data[3].Replace('.', ',') + " м3";
                     // если был штрих-код в новом запросе - вставить его
                     if (data.Length > 5 && !string.IsNullOrEmpty(data[5]) && data[5].Trim().Length > 0)

@@ -1402,8 +1402,8 @@ namespace Scales
                 }
             }
 
-            // emulation
-            if (Settings.Default.Emulation && buttonAuto.Text == "Stop")
+            // emulation: on the resend timer's ticks, not on the re-run after an upload (sender null)
+            if (sender != null && Settings.Default.Emulation && buttonAuto.Text == "Stop")
             {
                 Thread pThread = new Thread(new ThreadStart(() =>
                 {

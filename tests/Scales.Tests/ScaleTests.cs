@@ -172,5 +172,24 @@ namespace Scales.Tests
             Ui.WaitFor(() => Rows(main).Length >= 10, "ten emulated measures");
             Assert.All(Rows(main), r => Assert.Matches(@"^\d{9}$", r[2]));
         }
+
+        [Fact]
+        public void EmulationAddsTenMeasuresATickAndTheirUploadsAddNone()
+        {
+            Settings.Default.Emulation = true;
+            Settings.Default.start_auto = true;
+            using (HttpServer(Paths.Temp("emulation.jsonl")))
+            using (SqlServer(Paths.Temp("emulation.json")))
+            {
+                MainForm main = StartMainForm();
+
+                // one tick of the resend timer, from a thread of its own as the timer's are
+                Priv.Call(main, "timerBackgroud_Elapsed", Priv.Get<System.Timers.Timer>(main, "timerBackgroud"), EventArgs.Empty);
+
+                // each upload runs the timer's work once more, which uploads what was left waiting
+                Ui.WaitFor(() => SqlUtils.select_one_int("SELECT COUNT(*) FROM measures WHERE is_send=1 AND sql_id > 0") >= 10, "ten measures uploaded");
+                Assert.Equal(10, SqlUtils.select_one_int("SELECT COUNT(*) FROM measures"));
+            }
+        }
     }
 }

@@ -656,11 +656,11 @@ namespace Scales
                                 {
                                     if (!string.IsNullOrWhiteSpace(Settings.Default.server_url) && !backgroundWorkerHttp.IsBusy)
                                     {
-                                        backgroundWorkerHttp.RunWorkerAsync(lastId);
+                                        startWorker(backgroundWorkerHttp, lastId);
                                     }
                                     if (!string.IsNullOrWhiteSpace(Settings.Default.msqsql_host) && !backgroundWorkerMsSql.IsBusy)
                                     {
-                                        backgroundWorkerMsSql.RunWorkerAsync(lastId);
+                                        startWorker(backgroundWorkerMsSql, lastId);
                                     }
                                 }
                             }
@@ -1374,6 +1374,17 @@ namespace Scales
                 null, 100, Timeout.Infinite);
         }
 
+        private void startWorker(BackgroundWorker worker, int id)
+        {
+            // the resend timer, the re-run after an upload and the insert start the workers from
+            // three threads: test and start in one step
+            lock (worker)
+            {
+                if (!worker.IsBusy)
+                    worker.RunWorkerAsync(id);
+            }
+        }
+
         private void timerBackgroud_Elapsed(object sender, EventArgs e)
         {
             // HTTP
@@ -1388,7 +1399,7 @@ namespace Scales
                 int maxId = SqlUtils.select_one_int(query);
                 if (maxId > 0 && !backgroundWorkerHttp.IsBusy)
                 {
-                    backgroundWorkerHttp.RunWorkerAsync(maxId);
+                    startWorker(backgroundWorkerHttp, maxId);
                 }
             }
 
@@ -1398,7 +1409,7 @@ namespace Scales
                 int maxId = SqlUtils.select_one_int("SELECT MAX(id) FROM measures WHERE sql_id IS NULL");
                 if (maxId > 0 && !backgroundWorkerMsSql.IsBusy)
                 {
-                    backgroundWorkerMsSql.RunWorkerAsync(maxId);
+                    startWorker(backgroundWorkerMsSql, maxId);
                 }
             }
 
